@@ -54,7 +54,7 @@ namespace Tests
         [Fact]
         public void PageWithoutListEndsApp()
         {
-            string page = Path.GetTempFileName();
+            string page = Path.Combine(AppContext.BaseDirectory, "broken.html");
             File.WriteAllText(page, "<div class=\"column grid_8\"><img id=\"im1\" src=\"a.png\"></div>");
             Assert.Equal("", Run("1\n", "dotnet", Host, page));
         }
