@@ -52,7 +52,7 @@ namespace System.Windows
             if (_source is INotifyPropertyChanged old)
                 old.PropertyChanged -= Source_PropertyChanged;
             _source = source;
-            if (_source is INotifyPropertyChanged changing)
+            if (_source is INotifyPropertyChanged changing && Bindings.Count > 0)
                 changing.PropertyChanged += Source_PropertyChanged;
             Bindings.ForEach(Apply);
             foreach (FrameworkElement part in Parts.Where(part => part._dataContext == null))
