@@ -30,7 +30,7 @@ namespace VisualPackingList
             // Without a connection the page leaves at once, before any download starts.
             if (!NetworkInterface.GetIsNetworkAvailable()) { 
                 MessageBox.Show("No Connection!"); 
-                NavigationService.GoBack(); 
+                if (NavigationService.CanGoBack) NavigationService.GoBack(); else Application.Current.Terminate(); 
                 return; 
             }
             WebClient _client = new WebClient();
@@ -40,6 +40,7 @@ namespace VisualPackingList
 
         private void _client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled) { MessageBox.Show("Download failed!"); return; }
             HtmlDocument doc = new HtmlDocument();
             doc.LoadHtml(e.Result);
             // First() throws if the page has no "column grid_12" div; every later lookup searches

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Runs the host program as a user does, with the site stand-in's page, and reads its screen.
+    /// Runs the host as a user does and reads its screen.
     /// </summary>
     public class AppTests
     {
@@ -41,14 +41,14 @@ namespace Tests
             Assert.Contains("1 [x] shirt.png", screens[1]);
             Assert.Contains("1 [ ] shirt.png", screens[3]);
             Assert.Contains("2 [x] socks.png", screens[3]);
-            // Tapping the row that is already selected changes nothing.
             Assert.Equal(screens[3], screens[4]);
         }
 
         [Fact]
-        public void NoConnectionCloses()
+        public void ConnectionFailuresAreReported()
         {
             Assert.Equal("No Connection!\nApp closed.\n", Run("", "unshare", "-n", "dotnet", Host));
+            Assert.StartsWith("Download failed!\nClothes\n", Run("", "env", "http_proxy=http://127.0.0.1:1", "dotnet", Host));
         }
 
         [Fact]

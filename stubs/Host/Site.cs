@@ -1,6 +1,5 @@
-// Stands in for the site that the app downloads its page from: a small HTTP server on the loopback
-// address that answers every request with one file, set as the proxy of all web requests so that
-// the address in the app stays as it is.
+// Stands in for the app's site: a loopback HTTP server that answers every request with one file, set
+// as the proxy of all web requests so that the app's address stays as it is.
 using System.IO;
 using System.Net;
 using System.Net.Sockets;

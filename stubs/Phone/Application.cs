@@ -23,6 +23,14 @@ namespace System.Windows
         public IList ApplicationLifetimeObjects { get; } = new List<object>();
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
+        /// <summary>
+        /// Ends the app; the host hears of it through Closing.
+        /// </summary>
+        public void Terminate()
+        {
+            Microsoft.Phone.Shell.PhoneApplicationService.Current.RaiseClosing();
+        }
+
         public static void LoadComponent(object component, Uri resourceLocator)
         {
             XamlLoader.Load(component, resourceLocator);
@@ -38,9 +46,9 @@ namespace System.Windows
             {
                 _uiThread.Run();
             }
-            catch (Exception ex)
+            catch
             {
-                UnhandledException?.Invoke(this, new ApplicationUnhandledExceptionEventArgs { ExceptionObject = ex });
+                UnhandledException?.Invoke(this, new ApplicationUnhandledExceptionEventArgs());
                 throw;
             }
         }
@@ -77,10 +85,7 @@ namespace System.Windows
         }
     }
 
-    public class ApplicationUnhandledExceptionEventArgs : EventArgs
-    {
-        public Exception ExceptionObject { get; init; }
-    }
+    public class ApplicationUnhandledExceptionEventArgs : EventArgs { }
 
     public class SilverlightHost
     {

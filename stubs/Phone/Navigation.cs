@@ -16,11 +16,13 @@ namespace System.Windows.Navigation
     public class NavigationService
     {
         /// <summary>
-        /// From the app's only page this leaves the app, as the Back key does: the app is closing.
+        /// With no back stack, going back fails, as from the phone's first page.
         /// </summary>
+        public bool CanGoBack => false;
+
         public void GoBack()
         {
-            Microsoft.Phone.Shell.PhoneApplicationService.Current.RaiseClosing();
+            throw new InvalidOperationException("No page to go back to.");
         }
     }
 }
