@@ -33,12 +33,12 @@ namespace VisualPackingList
                 if (NavigationService.CanGoBack) NavigationService.GoBack(); else Application.Current.Terminate(); 
                 return; 
             }
-            WebClient _client = new WebClient();
-            _client.DownloadStringCompleted += _client_DownloadStringCompleted;
-            _client.DownloadStringAsync(new Uri("http://www.visualpackinglist.com/?essentials=1"));
+            WebClient client = new WebClient();
+            client.DownloadStringCompleted += Client_DownloadStringCompleted;
+            client.DownloadStringAsync(new Uri("http://www.visualpackinglist.com/?essentials=1"));
         }
 
-        private void _client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
+        private void Client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
             if (e.Error != null || e.Cancelled) { MessageBox.Show("Download failed!"); return; }
             HtmlDocument doc = new HtmlDocument();
