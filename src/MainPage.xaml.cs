@@ -89,32 +89,32 @@ namespace VisualPackingList
         {
             // ElementAt throws when fewer blocks exist than gridNum + 1; int.Parse throws on an id
             // shorter than two characters or not numeric after them.
-            List<PackItemModel> itemPackController = nodes.Where(x => x.GetAttributeValue("class", "") == "column grid_8")
-                                                          .ElementAt(gridNum)
-                                                          .Descendants("img")
-                                                          .Select(image => new PackItemModel
-                                                          {
-                                                              Uri = image.GetAttributeValue("src", ""),
-                                                              IDImg = int.Parse(image.GetAttributeValue("id", "").Substring(2))
-                                                          }).ToList();
+            List<PackItemModel> items = nodes.Where(x => x.GetAttributeValue("class", "") == "column grid_8")
+                                             .ElementAt(gridNum)
+                                             .Descendants("img")
+                                             .Select(image => new PackItemModel
+                                             {
+                                                 Uri = image.GetAttributeValue("src", ""),
+                                                 IDImg = int.Parse(image.GetAttributeValue("id", "").Substring(2))
+                                             }).ToList();
 
-            var descriptionPackController = nodes.Where(x => x.GetAttributeValue("class", "") == "column grid_4")
-                                                 .ElementAt(gridNum)
-                                                 .Descendants("span")
-                                                 .Select(span => new
-                                                 {
-                                                     ID = int.Parse(span.GetAttributeValue("id", "").Substring(2)),
-                                                     Description = span.InnerText
-                                                 }).ToList();
+            var descriptions = nodes.Where(x => x.GetAttributeValue("class", "") == "column grid_4")
+                                    .ElementAt(gridNum)
+                                    .Descendants("span")
+                                    .Select(span => new
+                                    {
+                                        ID = int.Parse(span.GetAttributeValue("id", "").Substring(2)),
+                                        Description = span.InnerText
+                                    }).ToList();
 
-            for (int i = 0; i < itemPackController.Count; i++)
+            for (int i = 0; i < items.Count; i++)
             {
-                PackItemModel item = itemPackController[i];
+                PackItemModel item = items[i];
                 // First() throws if an image has no span with the same number; when several match,
                 // the first wins.
-                item.Description = descriptionPackController.Where(x => x.ID == item.IDImg).First().Description;
+                item.Description = descriptions.Where(x => x.ID == item.IDImg).First().Description;
             }
-            return itemPackController;
+            return items;
         }
 
         private void List_SelectionChanged(object sender, SelectionChangedEventArgs e)
