@@ -17,7 +17,7 @@ namespace VisualPackingList
         /// Positions among the page's matching "column grid_8" and "column grid_4" blocks, in
         /// display order; each value needs its own case below or its list is never shown.
         /// </summary>
-        private int[] valids = { 0, 1, 2, 3, 5, 8 };
+        private int[] _groupPositions = { 0, 1, 2, 3, 5, 8 };
 
         public MainPage()
         {
@@ -49,10 +49,10 @@ namespace VisualPackingList
 
             // Each group is fetched by position, so a change in the page's block order shifts
             // items into the wrong list.
-            for (int i = 0; i < valids.Length; i++)
+            for (int i = 0; i < _groupPositions.Length; i++)
             {
-                List<PackItemModel> items = GetItems(nodes, valids[i]);
-                switch (valids[i])
+                List<PackItemModel> items = GetItems(nodes, _groupPositions[i]);
+                switch (_groupPositions[i])
                 {
                     case 0:
                         _clothes.ItemsSource = items;
